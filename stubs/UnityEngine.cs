@@ -240,7 +240,6 @@ namespace UnityEngine {
 			Input.EndFrame ();
 			if (SceneManagement.SceneManager.Load ()) {
 				routines.Clear ();
-				contacts.Clear ();
 			}
 		}
 	}
