@@ -102,7 +102,6 @@ public static class Scenes {
 			}
 			Engine.Frame (Step);
 		}
-		Input.Release (KeyCode.Mouse0);
 		Console.WriteLine ("win-canvas shown: " + win.enabled);
 		Tap (0, 0);
 		ShowScene ();

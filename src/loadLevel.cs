@@ -71,7 +71,7 @@ public class loadLevel : MonoBehaviour {
 				}
 			}
 		}
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			SceneManager.LoadScene("start", LoadSceneMode.Single);
 		}

@@ -28,7 +28,7 @@ public class menuSelectionScript : MonoBehaviour {
 			}
 		}
 		// Escape returns to the start scene.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			SceneManager.LoadScene("start", LoadSceneMode.Single);
 		}

@@ -38,7 +38,7 @@ public class player : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKeyDown (KeyCode.Space) || Input.GetMouseButton(0) ) {
+		if (Input.GetKeyDown (KeyCode.Space) || Input.GetMouseButtonDown(0) ) {
 			if (win) {
 				GameObject.Find("win-canvas").GetComponent<Canvas>().enabled=false;
 				// Only raise the saved unlock, so replaying an earlier level never relocks later
@@ -57,7 +57,7 @@ public class player : MonoBehaviour {
 			}
 		}
 
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			SceneManager.LoadScene ("selection-level");
 		}
 	}
@@ -101,7 +101,7 @@ public class player : MonoBehaviour {
 			Debug.Log (GameObject.Find ("death-canvas"));
 			GameObject.Find ("death-canvas").GetComponent<Canvas>().enabled=true;
 			GetComponents<Collider2D> () [0].enabled = false;
-			// reboot is set only after the delay, so the tap held during death does not restart
+			// reboot is set only after the delay, so a tap just after death does not restart
 			// the level at once.
 			StartCoroutine (WaitStart ());
 		}

@@ -26,7 +26,7 @@ public class startGameScript : MonoBehaviour {
 			}
 		}
 
-		if (Input.GetKey(KeyCode.Escape)) {
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			Application.Quit ();
 		}
 	}

@@ -44,8 +44,10 @@ public class GameTests {
 		Scenes.Tap (-4.5f, 0);
 		Assert.Equal ("level1", Active);
 		Scenes.Open ("selection-level");
-		Scenes.Press (KeyCode.Escape);
+		Application.quitRequested = false;
+		HoldEscape ();
 		Assert.Equal ("start", Active);
+		Assert.False (Application.quitRequested);
 	}
 
 	[Fact]
@@ -72,6 +74,12 @@ public class GameTests {
 		}
 	}
 
+	static void HoldEscape () {
+		Input.Press (KeyCode.Escape);
+		Frames (3);
+		Input.Release (KeyCode.Escape);
+	}
+
 	[Fact]
 	public void TapOrSpaceJumpsAgainstGravityWhileMovingForwardAndEscapeLeaves () {
 		Transform flyer = Level ().transform;
@@ -84,7 +92,7 @@ public class GameTests {
 		float falling = flyer.position.y;
 		Scenes.Press (KeyCode.Space);
 		Assert.True (flyer.position.y > falling);
-		Scenes.Press (KeyCode.Escape);
+		HoldEscape ();
 		Assert.Equal ("selection-level", Active);
 	}
 
