@@ -97,8 +97,6 @@ public static class Scenes {
 		for (int frame = 0; frame < 1000 && !win.enabled; frame++) {
 			if (flyer.position.y < 1) {
 				Input.Press (KeyCode.Mouse0);
-			} else {
-				Input.Release (KeyCode.Mouse0);
 			}
 			Engine.Frame (Step);
 		}
