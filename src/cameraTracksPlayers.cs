@@ -39,8 +39,8 @@ public class cameraTracksPlayers : MonoBehaviour
 		}
 	}
 
-	void OnCollisionStay2D(Collision2D collider ){
-		if (collider.gameObject.tag == "end") {
+	void OnCollisionStay2D(Collision2D collision ){
+		if (collision.gameObject.tag == "end") {
 			// Nothing sets this back to true, so following stops for good.
 			isNotEnd = false;
 			Debug.Log("estado:end");
