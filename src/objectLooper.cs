@@ -22,11 +22,10 @@ public class objectLooper : MonoBehaviour {
 			// to 10, keeping its z.
 			if ((this.transform.position.y ) < -3) {
 
-			float YH = Random.Range(MinY, MaxY); 
-			float Xdelay =Random.Range(MinX, MaxX);
-			float Xh = this.player.transform.position.x + Xdelay ;
-			Vector3 vec = new Vector3(Xh, YH, this.transform.position.z);
-			this.transform.position = vec;
+			float newY = Random.Range(MinY, MaxY); 
+			float distanceAhead =Random.Range(MinX, MaxX);
+			float newX = this.player.transform.position.x + distanceAhead ;
+			this.transform.position = new Vector3(newX, newY, this.transform.position.z);
 		}
 	}
 }
